@@ -26,7 +26,7 @@ public class Enemyprojectile : MonoBehaviour
             Destroy(this.gameObject);
         }
     }
-    void OnTrigerEnter2D(Collider2D other)
+    void OnTriggerEnter2D(Collider2D other)
     {
         if (other.CompareTag("Player") | other.CompareTag("bullet"))
         {
