@@ -61,18 +61,19 @@ public class GameTests : IDisposable
     [Fact]
     public void AxesMoveThePlayerAndFire1SendsThePickedProjectileTheWayItLastMoved()
     {
-        Play("click Start", "up 30", "", "Fire1");
+        Play("click Start", "up 30");
         Near(0, 2.5f, At("Player"));
+        Play("up right", "Fire1");
         GameObject arrow = Find("Arrow(Clone)");
-        Near(0, 20, arrow.GetComponent<Rigidbody2D>().velocity);
-        Near(0, 1, arrow.transform.rotation * new Vector3(1, 0, 0));
+        Near(14.14f, 14.14f, arrow.GetComponent<Rigidbody2D>().velocity);
+        Near(0.71f, 0.71f, arrow.transform.rotation * new Vector3(1, 0, 0));
         Play("20");
         Assert.NotNull(Find("Arrow(Clone)"));
         Play("20");
         Assert.Null(Find("Arrow(Clone)"));
-        Get<PlayerMovement>("Player").BulletNumber = 2;
+        Get<PlayerMovement>("Player").BulletNumber = 1;
         Play("left", "Fire1");
-        Near(-15, 0, Find("FireBolt(Clone)").GetComponent<Rigidbody2D>().velocity);
+        Near(-15, 0, Find("Bolt(Clone)").GetComponent<Rigidbody2D>().velocity);
     }
 
     [Fact]
@@ -81,12 +82,13 @@ public class GameTests : IDisposable
         Play("click Start", "60", "right 40");
         Assert.Equal(2, Player.health);
         Assert.NotNull(Find("Explosion(Clone)"));
+        Player.Maxhealth = 4;
         Play("Health");
-        Assert.Equal(3, Player.health);
+        Assert.Equal(4, Player.health);
         Assert.Equal(1, Player.HealthCount);
         Player.health = 1;
         Player.AddHP(5);
-        Assert.Equal(3, Player.health);
+        Assert.Equal(4, Player.health);
         Player.health = 1;
         Player.HealthCount = 0;
         Play("Health");
@@ -155,20 +157,24 @@ public class GameTests : IDisposable
     {
         Play("click Start", "100", "Fire1");
         Until(() => Find("Spark(Clone)") != null);
-        Assert.Equal(2, Get<EnemyHealth>("Enemy1").health);
+        EnemyHealth enemy = Get<EnemyHealth>("Enemy1");
+        Assert.Equal(2, enemy.health);
+        enemy.health = 3;
         Vector3 at = At("Enemy1");
-        Get<PlayerMovement>("Player").BulletNumber = 1;
+        Get<PlayerMovement>("Player").BulletNumber = 2;
         Play("Fire1", "10");
         Assert.Null(Find("Enemy1"));
         Near(at.x, at.y, At("Coin(Clone)"));
+        Near(at.x, at.y, At("Explosion(Clone)"));
+        Assert.Equal(2, Engine.Scene.Count(g => g.name == "Spark(Clone)"));
         Play("right 60");
         Assert.Null(Find("Coin(Clone)"));
         Assert.Equal(5, PanelShop.moneyAmount);
         Assert.Contains("sound: coin", output.ToString());
         Play("230");
-        Assert.NotNull(Find("Bolt(Clone)"));
+        Assert.NotNull(Find("FireBolt(Clone)"));
         Play("100");
-        Assert.Null(Find("Bolt(Clone)"));
+        Assert.Null(Find("FireBolt(Clone)"));
     }
 
     [Fact]
@@ -275,7 +281,8 @@ public class GameTests : IDisposable
         GameObject missile = Find("EnemyBullet(Clone)");
         Near(-4.47f, 2.24f, missile.GetComponent<Rigidbody2D>().velocity);
         Play("40");
-        Assert.Equal(2, Engine.Scene.Count(g => g.name == "EnemyBullet(Clone)"));
+        GameObject missileB = Engine.Scene.Last(g => g.name == "EnemyBullet(Clone)");
+        Assert.NotSame(missile, missileB);
         Play("400");
         GameObject spawner = Find("MissileSpawnerB");
         Assert.NotNull(spawner.GetComponent<Rotate>());
@@ -289,6 +296,10 @@ public class GameTests : IDisposable
         Assert.Contains(missile, Engine.Scene);
         Play("20");
         Assert.DoesNotContain(missile, Engine.Scene);
+        Play("380");
+        Assert.Contains(missileB, Engine.Scene);
+        Play("40");
+        Assert.DoesNotContain(missileB, Engine.Scene);
     }
 
     [Fact]
@@ -304,6 +315,7 @@ public class GameTests : IDisposable
             Play("");
         }
         Near(0, 0, last);
+        Assert.Null(Find("EnemyProjectile(Clone)"));
         Assert.Null(Find("Explosion(Clone)"));
 
         Host.Open(save);
