@@ -75,7 +75,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<MonoBehaviour> Behaviours() =>
-            Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>());
 
         static void Remove(GameObject go)
         {
