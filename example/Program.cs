@@ -124,16 +124,8 @@ public static class Host
         arrowScript.speed = 20;
         arrowScript.myRigidbody = arrow.AddComponent<Rigidbody2D>();
         arrowScript.m_explosionPrefab = spark;
-        GameObject bolt = Prefab("Bolt", "Bullet2", 0.25f);
-        Arrow1 boltScript = bolt.AddComponent<Arrow1>();
-        boltScript.speed = 15;
-        boltScript.myRigidbody = bolt.AddComponent<Rigidbody2D>();
-        boltScript.m_explosionPrefab = spark;
-        GameObject fireBolt = Prefab("FireBolt", "Bullet2", 0.25f);
-        Arrow1 fireBoltScript = fireBolt.AddComponent<Arrow1>();
-        fireBoltScript.speed = 15;
-        fireBoltScript.myRigidbody = fireBolt.AddComponent<Rigidbody2D>();
-        fireBoltScript.m_explosionPrefab = spark;
+        GameObject bolt = Bolt("Bolt", spark);
+        GameObject fireBolt = Bolt("FireBolt", spark);
         fireBolt.AddComponent<fire>().m_explosionPrefab = explosion;
         movement.projectiles = new[] { arrow, bolt, fireBolt };
 
@@ -218,6 +210,17 @@ public static class Host
         GameObject bubble = Make("Bubble", 0, 6);
         bubble.SetActive(false);
         Make("GuardZone", 0, 6, "Untagged", 2, true).AddComponent<GaurdCon>().Bubble = bubble;
+    }
+
+    // A Bullet2 projectile that Arrow1 sets going.
+    static GameObject Bolt(string name, GameObject spark)
+    {
+        GameObject go = Prefab(name, "Bullet2", 0.25f);
+        Arrow1 script = go.AddComponent<Arrow1>();
+        script.speed = 15;
+        script.myRigidbody = go.AddComponent<Rigidbody2D>();
+        script.m_explosionPrefab = spark;
+        return go;
     }
 
     static GameObject Chaser(GameObject go)
