@@ -189,7 +189,7 @@ public static class Host
         missile.missileSpeed = 250;
         missiles.AddComponent<LookAt>();
         GameObject missilesB = Make("MissileSpawnerB", 40, 10);
-        missilesB.transform.rotation = Quaternion.Euler(0, -90, 0);
+        missilesB.transform.rotation = Quaternion.Euler(0, 0, 180);
         EnemyMissileB missileB = missilesB.AddComponent<EnemyMissileB>();
         missileB.enemyMissilePrefab = enemyBullet;
         missileB.missileSpeed = 250;

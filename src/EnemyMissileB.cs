@@ -14,7 +14,7 @@ public class EnemyMissileB : MonoBehaviour
         if (timeCount % 100 == 0)
         {
             GameObject obj = Instantiate(enemyMissilePrefab, transform.position, Quaternion.identity) as GameObject;
-            obj.GetComponent<Rigidbody2D>().AddForce(transform.forward * missileSpeed);
+            obj.GetComponent<Rigidbody2D>().AddForce(transform.right * missileSpeed);
             Destroy(obj, 10);
         }
         if (timeCount == 500)

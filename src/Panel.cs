@@ -31,6 +31,16 @@ public class Panel : MonoBehaviour
         PlayerPrefs.DeleteKey("Money1");
         PlayerPrefs.DeleteKey("SCORE");
         PlayerPrefs.DeleteKey("BulletSword");
+        // The readers loaded their values in Start and save them back on destroy, so they take the
+        // defaults too.
+        PanelShop.moneyAmount = 0;
+        Player.HealthCount = 2;
+        GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerMovement>().BulletNumber = 0;
+        foreach (CureItem cure in FindObjectsOfType<CureItem>(true))
+        {
+            cure.LifeNumber = 1;
+            cure.Life.SetActive(true);
+        }
     }
     public void QuitGame()
     {

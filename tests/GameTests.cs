@@ -48,11 +48,17 @@ public class GameTests : IDisposable
         Assert.Equal(0, Time.timeScale);
         Assert.Equal("StartButton", EventSystem.current.currentSelectedGameObject.name);
         string[] keys = { "Life", "HCount", "Money1", "SCORE", "BulletSword" };
-        foreach (string key in keys) PlayerPrefs.SetInt(key, 5);
+        foreach (string key in keys) PlayerPrefs.SetInt(key, key == "Life" ? 2 : 1);
+        PlayerPrefs.Save();
+        Host.Open(save);
+        Assert.Null(Find("CureItem"));
         Play("click Start");
         Assert.Equal(1, Time.timeScale);
         Assert.Null(Find("StartPanel"));
         Assert.All(keys, key => Assert.Equal(-1, PlayerPrefs.GetInt(key, -1)));
+        Assert.NotNull(Find("CureItem"));
+        Engine.Unload();
+        Assert.Equal((1, 2, 0, 0), (PlayerPrefs.GetInt("Life", -1), PlayerPrefs.GetInt("HCount", -1), PlayerPrefs.GetInt("Money1", -1), PlayerPrefs.GetInt("BulletSword", -1)));
         Host.Open(save);
         Play("click Quit");
         Assert.True(Engine.Stopped);
@@ -283,6 +289,7 @@ public class GameTests : IDisposable
         Play("40");
         GameObject missileB = Engine.Scene.Last(g => g.name == "EnemyBullet(Clone)");
         Assert.NotSame(missile, missileB);
+        Near(-5, 0, missileB.GetComponent<Rigidbody2D>().velocity);
         Play("400");
         GameObject spawner = Find("MissileSpawnerB");
         Assert.NotNull(spawner.GetComponent<Rotate>());

@@ -9,6 +9,9 @@ namespace UnityEngine
     {
         public string name;
 
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Component =>
+            Engine.Scene.Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Engine.Copy(original, position, rotation);
 
         // Takes effect at the end of the frame.
@@ -88,6 +91,7 @@ namespace UnityEngine
         }
 
         public Vector3 forward => rotation * new Vector3(0, 0, 1);
+        public Vector3 right => rotation * new Vector3(1, 0, 0);
 
         public void SetParent(Transform p)
         {
