@@ -17,7 +17,7 @@ public class EnemyMissile : MonoBehaviour
         // 60 frames.
         if (timeCount % 60 == 0)
         {
-            GameObject obj = Instantiate(enemyMissilePrefab, transform.position, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(enemyMissilePrefab, transform.position, Quaternion.identity);
             obj.GetComponent<Rigidbody2D>().AddForce(transform.forward * missileSpeed);
             // Each missile lasts three seconds.
             Destroy(obj, 3);

@@ -13,7 +13,7 @@ public class EnemyMissileB : MonoBehaviour
         // Fires one missile every 100 frames, and each one lasts ten seconds.
         if (timeCount % 100 == 0)
         {
-            GameObject obj = Instantiate(enemyMissilePrefab, transform.position, Quaternion.identity) as GameObject;
+            GameObject obj = Instantiate(enemyMissilePrefab, transform.position, Quaternion.identity);
             obj.GetComponent<Rigidbody2D>().AddForce(transform.right * missileSpeed);
             Destroy(obj, 10);
         }
