@@ -28,12 +28,12 @@ public class Enemyprojectile : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.CompareTag("Player") | other.CompareTag("Bullet"))
+        if (other.CompareTag("Player") || other.CompareTag("Bullet"))
         {
             DestroyProjectile();
             Instantiate(m_explosionPrefab, other.transform.localPosition, Quaternion.identity);
         }
-        else if (other.CompareTag("Bullet") | other.CompareTag("sword"))
+        else if (other.CompareTag("Bullet") || other.CompareTag("sword"))
         {
             DestroyProjectile();
         }
@@ -49,7 +49,7 @@ public class Enemyprojectile : MonoBehaviour
             Instantiate(m_explosionPrefab, other.transform.localPosition, Quaternion.identity);
 
         }
-        else if (other.collider.tag == "Bullet" | other.collider.tag == "Event" | other.collider.tag == "sword")
+        else if (other.collider.tag == "Bullet" || other.collider.tag == "Event" || other.collider.tag == "sword")
         {
             DestroyProjectile();
         }
