@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class CureItem : MonoBehaviour
@@ -22,7 +21,7 @@ public class CureItem : MonoBehaviour
         // Once the value is 2, the Life object stays hidden.
         if (LifeNumber == 2)
         {
-            Life.gameObject.SetActive(false);
+            Life.SetActive(false);
         }
     }
     void OnCollisionEnter2D(Collision2D collision)
@@ -35,5 +34,5 @@ public class CureItem : MonoBehaviour
         }
     }
 
-    public Int32 LifeNumber = 1;
+    public int LifeNumber = 1;
 }
