@@ -77,7 +77,6 @@ public class PanelShop : MonoBehaviour
         {
             moneyAmount -= PriceS;
             target.GetComponent<PlayerMovement>().BulletNumber = 1;
-            target.gameObject.GetComponent<PlayerMovement>().BulletNumber = 1;
             GameIsPaused = false;
         }
     }
@@ -87,7 +86,6 @@ public class PanelShop : MonoBehaviour
         {
             moneyAmount -= Price;
             target.GetComponent<PlayerMovement>().BulletNumber = 2;
-            target.gameObject.GetComponent<PlayerMovement>().BulletNumber = 2;
             GameIsPaused = false;
         }
     }
